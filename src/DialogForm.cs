@@ -28,9 +28,8 @@ namespace EBM2xLauncher
             //
             InitializeComponent();
 
-            // With DialogResult set, clicking a button closes a form opened by ShowDialog with
-            // that result after its Click handler runs.
-            buttonYes.DialogResult = System.Windows.Forms.DialogResult.OK;
+            // With DialogResult set, clicking Cancel closes a form opened by ShowDialog with
+            // that result after its Click handler runs. Confirm sets OK itself once the key is set.
             buttonNo.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 
             this.Text = "Register an authentication key.";
@@ -65,7 +64,7 @@ namespace EBM2xLauncher
         private void ButtonYesClick(object sender, System.EventArgs e)
         {
             // The serial number must have at least three characters, while the other fields need
-            // only be non-empty. Any early return leaves keyvalue as it was.
+            // only be non-empty. Any early return leaves keyvalue as it was and the dialog open.
             if (textBoxDevSriNo.Text.Length < 3)
             {
                 MessageBox.Show("Please enter the installer.");
@@ -91,6 +90,7 @@ namespace EBM2xLauncher
                 // percent-escaped. For example, {"Tin":"00"} becomes %7b%22Tin%22%3a%2200%22%7d,
                 // and a space becomes "+".
                 this.keyvalue = HttpUtility.UrlEncode(setting_file.ToString(), Encoding.GetEncoding("UTF-8"));
+                this.DialogResult = System.Windows.Forms.DialogResult.OK;
             } catch (Exception x)
             {
                 // On failure, only the message is shown and keyvalue keeps its previous value.

@@ -96,6 +96,7 @@ namespace EBM2xLauncher.Tests
             textBox("textBoxDevSriNo").Text = "SN";
             Assert.Equal("Please enter the installer.", clickConfirm());
             Assert.Equal("", form.getKey());
+            Assert.Equal(DialogResult.None, form.DialogResult);
         }
 
         [Fact]
@@ -105,8 +106,11 @@ namespace EBM2xLauncher.Tests
             clickConfirm();
             string key = form.getKey();
             textBox("textBoxTin").Text = "";
+            // As when the dialog is shown again.
+            form.DialogResult = DialogResult.None;
             Assert.Null(clickConfirm());
             Assert.Equal(key, form.getKey());
+            Assert.Equal(DialogResult.None, form.DialogResult);
         }
 
         [Fact]
