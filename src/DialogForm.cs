@@ -51,7 +51,7 @@ namespace EBM2xLauncher
         {
             // The serial number is not reset by the double-click.
             textBoxDownLoadInfoUrl.Text = "https://etims-api.kra.go.ke/etims-api";
-            textBoxTin.Text = "000000000";
+            textBoxTin.Text = "0000000000";
             textBoxBhfid.Text = "00";
             textBoxWorkingDirectory.Text = "C:/eTIMS-MultiPaypoint-Win/bin";
             textBoxExecFileName.Text = "EBM2x.WPF.exe";

@@ -132,7 +132,7 @@ namespace EBM2xLauncher.Tests
             Assert.Equal("https://etims-api.kra.go.ke/etims-api", textBox("textBoxDownLoadInfoUrl").Text);
             Assert.Equal("C:/eTIMS-MultiPaypoint-Win/bin", textBox("textBoxWorkingDirectory").Text);
             Assert.Equal("EBM2x.WPF.exe", textBox("textBoxExecFileName").Text);
-            Assert.Equal("000000000", textBox("textBoxTin").Text);
+            Assert.Equal("0000000000", textBox("textBoxTin").Text);
             Assert.Equal("00", textBox("textBoxBhfid").Text);
             Assert.Equal("SN 1\"", textBox("textBoxDevSriNo").Text);
         }
