@@ -1,5 +1,4 @@
 using System;
-using EBM2xLauncher;
 
 namespace EBM2xLauncher.Example
 {

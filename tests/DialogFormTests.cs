@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using System.Web;
 using System.Windows.Forms;
-using EBM2xLauncher;
 using Xunit;
 
 namespace EBM2xLauncher.Tests
